@@ -1,0 +1,5 @@
+public enum btn_Status
+{
+	Next,
+	Back
+}
