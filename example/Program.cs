@@ -28,10 +28,13 @@ public static class Program
 		return component;
 	}
 
-	static void Start (params MonoBehaviour[] scene)
+	/// <summary>
+	/// Calls the named message on every component of the scene that has it, as the engine does.
+	/// </summary>
+	static void Send (string message, params MonoBehaviour[] scene)
 	{
 		foreach (var component in scene)
-			component.GetType ().GetMethod ("Start")?.Invoke (component, null);
+			component.GetType ().GetMethod (message)?.Invoke (component, null);
 	}
 
 	public static void LoadMenu ()
@@ -47,14 +50,14 @@ public static class Program
 		music = new MusicController ();
 		next = Selector (btn_Status.Next);
 		back = Selector (btn_Status.Back);
-		Start (music, next, back);
+		Send ("Start", music, next, back);
 	}
 
 	public static void LoadRace ()
 	{
 		Time.timeSinceLevelLoad = 0;
 		race = new MonoBehaviour[] { countDown = Inspect (new CountDown_GUI ()), hud = Inspect (new GUI_Script ()), finish = new Finish_Script () };
-		Start (race);
+		Send ("Start", race);
 	}
 
 	/// <summary>
@@ -64,9 +67,8 @@ public static class Program
 	{
 		Time.Step (seconds);
 		GUI.drawn.Clear ();
-		foreach (var message in new[] { "Update", "OnGUI" })
-			foreach (var component in race)
-				component.GetType ().GetMethod (message)?.Invoke (component, null);
+		Send ("Update", race);
+		Send ("OnGUI", race);
 		Input.pressed = KeyCode.None;
 		GUI.click = null;
 	}
