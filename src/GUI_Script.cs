@@ -108,7 +108,7 @@ public class GUI_Script : MonoBehaviour {
 					audio.Play ();
 			}
 			GUI.DrawTexture (new Rect (SW * 0.2f, SH * 0.2f, SW * 0.6f, SH * 0.55f), texBGFailed);
-			texMassage.fontSize = (int)(nPlus);
+			texMassage1.fontSize = (int)(nPlus);
 			GUI.Label (new Rect (SW * 0.25f, SH * 0.1f + SH * 0.3f, SW * 0.5f, SH * 0.09f), "Your are under arrest", texMassage1);
 			if (GUI.Button (new Rect (SW * 0.27f, SH * 0.25f + SH * 0.3f, SW * 0.2f, SH * 0.09f), "", texRetry)) {
 				loadingStatus = true;
@@ -127,14 +127,16 @@ public class GUI_Script : MonoBehaviour {
 				AdManager.showUnityAd ();
 			}
 			GUI.DrawTexture (new Rect (SW * 0.2f, SH * 0.2f, SW * 0.6f, SH * 0.55f), texBGComp);
-			texMassage.fontSize = (int)(nMinus);
+			texMassage1.fontSize = (int)(nMinus);
 			GUI.Label (new Rect (SW * 0.25f, SH * 0.1f + SH * 0.3f, SW * 0.5f, SH * 0.09f), "Congratulation you escape\nfrom police.", texMassage1);
 			if (GUI.Button (new Rect (SW * 0.27f, SH * 0.25f + SH * 0.32f, SW * 0.2f, SH * 0.09f), "", texplayAgain)) {
 				loadingStatus = true;
+				Time.timeScale = 1;
 				Application.LoadLevel (1);
 			}
 			if (GUI.Button (new Rect (SW * 0.52f, SH * 0.25f + SH * 0.32f, SW * 0.2f, SH * 0.09f), "", texMenu)) {
 				loadingStatus = true;
+				Time.timeScale = 1;
 			    Application.LoadLevel (0);
 				AdManager.showAdMobAd ();
 			}		

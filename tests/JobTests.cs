@@ -243,5 +243,9 @@ public class JobTests
 		LoadRace ();
 		LapTimer.isLevelComp = true;
 		ShowsResultOnceThenLoadsRaceOrMenu ("texBGComp", "Congratulation you escape\nfrom police.");
+		Input.pressed = KeyCode.Escape;
+		Click ((250, 312));
+		Assert.Equal (1, Application.loadedLevel);
+		Assert.Equal (1, Time.timeScale);
 	}
 }
