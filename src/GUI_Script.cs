@@ -51,8 +51,6 @@ public class GUI_Script : MonoBehaviour {
 	
 	public void OnGUI()
 	{
-		float nPlus = 28;
-		float nMinus = 24;
 		speedText.text = setSpeedFormate (LapTimer.speedCar)+"";
 		if (!isPause && !LapTimer.isLevelFailed) {
 			if (GUI.Button (new Rect (SW - SH * 0.119f, SH * 0.02f, SH * 0.11f, SH * 0.11f), "", texPause)) {
@@ -108,7 +106,7 @@ public class GUI_Script : MonoBehaviour {
 					audio.Play ();
 			}
 			GUI.DrawTexture (new Rect (SW * 0.2f, SH * 0.2f, SW * 0.6f, SH * 0.55f), texBGFailed);
-			texMassage1.fontSize = (int)(nPlus);
+			texMassage1.fontSize = 28;
 			GUI.Label (new Rect (SW * 0.25f, SH * 0.1f + SH * 0.3f, SW * 0.5f, SH * 0.09f), "Your are under arrest", texMassage1);
 			if (GUI.Button (new Rect (SW * 0.27f, SH * 0.25f + SH * 0.3f, SW * 0.2f, SH * 0.09f), "", texRetry)) {
 				loadingStatus = true;
@@ -127,7 +125,7 @@ public class GUI_Script : MonoBehaviour {
 				AdManager.showUnityAd ();
 			}
 			GUI.DrawTexture (new Rect (SW * 0.2f, SH * 0.2f, SW * 0.6f, SH * 0.55f), texBGComp);
-			texMassage1.fontSize = (int)(nMinus);
+			texMassage1.fontSize = 24;
 			GUI.Label (new Rect (SW * 0.25f, SH * 0.1f + SH * 0.3f, SW * 0.5f, SH * 0.09f), "Congratulation you escape\nfrom police.", texMassage1);
 			if (GUI.Button (new Rect (SW * 0.27f, SH * 0.25f + SH * 0.32f, SW * 0.2f, SH * 0.09f), "", texplayAgain)) {
 				loadingStatus = true;
