@@ -7,7 +7,7 @@ public class Finish_Script : MonoBehaviour
 	/// <summary>
 	/// Only logs the result; an object matching neither tag is ignored.
 	/// </summary>
-	public void OnTriggerEnter (UnityEngine.Collider other)
+	public void OnTriggerEnter (Collider other)
 	{
 		if (other.collider.tag == "AI")
 			Debug.Log ("You Lose the Game");
