@@ -9,11 +9,11 @@ using static Program;
 /// <summary>
 /// The scripts joined as example/ joins them; every test sets the static state they share.
 /// </summary>
-public class JobTests
+public class ScriptTests
 {
 	readonly StringWriter log = new StringWriter ();
 
-	public JobTests ()
+	public ScriptTests ()
 	{
 		Console.SetOut (log);
 		PlayerPrefs.saved.Clear ();
